@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 using System.IO;
 
@@ -33,7 +32,7 @@ namespace Academy.Tests {
 
 	public class 설치_테스트 : IClassFixture<설치된_환경> {
 		private readonly 설치된_환경 _설치;
-		private string 바로가기 { get { return "/제85회 FAT 2급 자격시험.lnk"; } }
+		private const string 바로가기 = "/제85회 FAT 2급 자격시험.lnk";
 
 		public 설치_테스트(설치된_환경 설치) {
 			_설치 = 설치;
