@@ -276,7 +276,7 @@ namespace Academy {
 							try {
 								foreach(FileInfo fiSource in diSource.GetFiles()) {
 									try {
-										if(File.Exists(strNewDbPath1 + "\\" + fiSource.Name))
+										if(File.Exists(strNewDbPath1 + "\\" + fiSource.Name) && string.Compare(strNewDbPath1, diSource.FullName, true) != 0)
 											File.Delete(strNewDbPath1 + "\\" + fiSource.Name);
 										File.Copy(fiSource.FullName, strNewDbPath1 + "\\" + fiSource.Name);
 									} catch {
@@ -329,6 +329,7 @@ namespace Academy {
 					if(Directory.Exists(_DB_Path))
 						Directory.Move(_DB_Path, _DB_Path_BackUp);
 				} catch {
+					throw;
 				}
 
 				backWork.ReportProgress(45, _DB_Path + "\\ 폴더 삭제중...");

@@ -74,6 +74,40 @@ namespace Academy.Tests {
 		}
 
 		[Fact]
+		public void 백업하지_못하면_문제데이터_폴더를_지우지_않고_설치를_멈춘다() {
+			using(설치 설치 = new 설치())
+			using(Timer timer = new Timer()) {
+				설치.파일(설치.Data + "/current.dat");
+				설치.파일(설치.Backup, "지우지 못한 백업");
+				bool 오류 = false;
+				timer.Tick += (s, e) => {
+					foreach(Form form in Application.OpenForms) {
+						if(form != 설치.Form) {
+							오류 = true;
+							form.Invoke((MethodInvoker)form.Close);
+							break;
+						}
+					}
+				};
+				timer.Start();
+				설치.실행();
+				Assert.True(File.Exists(설치.Data + "/current.dat"));
+				Assert.False(설치.확인.Enabled);
+				Assert.True(오류);
+			}
+		}
+
+		[Fact]
+		public void 이전과_같은_폴더에_설치해도_옆_폴더의_파일은_남는다() {
+			using(설치 설치 = new 설치()) {
+				설치.파일(설치.Root + "/new/REPORT/report.txt", "보고서");
+				Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\Melralia\Academy", "수험정보_문제데이터경로", 설치.Data);
+				설치.실행();
+				Assert.Equal("보고서", File.ReadAllText(설치.Root + "/new/REPORT/report.txt"));
+			}
+		}
+
+		[Fact]
 		public void 문제데이터경로_설정이_없으면_예외를_던진다() {
 			Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Melralia\Academy").DeleteValue("수험정보_문제데이터경로", false);
 			Assert.Throws<KeyNotFoundException>(() => RepositoryHelper.GetItemValue(RepositoryHelper.ITEM_KEY.수험정보_문제데이터경로));
