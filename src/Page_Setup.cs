@@ -244,7 +244,7 @@ namespace Academy {
 			#endregion
 			if(DataBase_Setup()) {
 				if(Copy_DLL()) {
-					returnValue = MakeShourtcut();
+					returnValue = MakeShortcut();
 				}
 			}
 
@@ -602,7 +602,7 @@ namespace Academy {
 			return returnValue;
 		}
 
-		private bool MakeShourtcut() {
+		private bool MakeShortcut() {
 			bool IsReturn = true;
 			try {
 				#region 바탕화면을 보고 아이플러스 버젼의 아이콘 경로가 아닌 아이콘 삭제
