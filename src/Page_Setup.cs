@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
-using System.Text;
 using System.Windows.Forms;
 
 using Melralia.Academy.Exam.Util;
@@ -199,7 +198,7 @@ namespace Academy {
 				procInfo.CreateNoWindow = true;
 
 				try {
-					Process proc = Process.Start(procInfo);
+					Process.Start(procInfo);
 				} catch(Win32Exception) {
 					MessageBox.Show("  문제데이터화일(TAT1, TAT2, FAT1, FAT2).exe에서 \n  마우스 우클릭하여 관리자권한으로 실행하여 설치하여 주십시오.", "실행오류", MessageBoxButtons.OK, MessageBoxIcon.Hand); 
 				} catch(Exception) {
@@ -385,7 +384,7 @@ namespace Academy {
 				// 실행
 				Process proc = Process.Start(procInfo);
 				// output를 읽는다.
-				string result = proc.StandardOutput.ReadToEnd();
+				proc.StandardOutput.ReadToEnd();
 				// 실행 종료를 기다린다.
 				proc.WaitForExit();
 				// 닫는다.
@@ -574,7 +573,7 @@ namespace Academy {
 				// 실행
 				Process proc = Process.Start(procInfo);
 				// output를 읽는다.
-				string result = proc.StandardOutput.ReadToEnd();
+				proc.StandardOutput.ReadToEnd();
 				// 실행 종료를 기다린다.
 				proc.WaitForExit();
 				// 닫는다.
@@ -673,8 +672,6 @@ namespace Academy {
 
 		private void CheckDesktopIcon() {
 			#region 바로가기 생성
-			string DestopPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory);
-
 			DirectoryInfo DI = new DirectoryInfo(System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory));
 
 			foreach(FileInfo curFile in DI.GetFiles("*.lnk")) {
@@ -731,11 +728,6 @@ namespace Academy {
 			p.StandardInput.Close();
 
 			string o = p.StandardOutput.ReadToEnd();
-
-			StringBuilder sb = new StringBuilder();
-			sb.Append("result\r\n");
-			sb.Append(o);
-			sb.Append("\r\n");
 
 			p.WaitForExit();
 			p.Close();
