@@ -410,15 +410,15 @@ namespace Academy {
 			ExamConfig ExamInfo = ((MainForm)this.Parent)._ExamConfig;
 			try {
 				#region 이전에 받은 설치파일들 삭제
-				string[] messageFiles = new string[] {
+				string[] strFileNames = new string[] {
                       "DIALOG.AcademyLogin.dll",
                       "Melralia.Academy.Exam.Util.dll",
                       "ExamNumberInfo.xml"
                   };
-				foreach(string strMessage in messageFiles) {
+				foreach(string strFileName in strFileNames) {
 					try {
-						if(System.IO.File.Exists(System.IO.Path.Combine(_APP_Path, strMessage))) {
-							System.IO.File.Delete(System.IO.Path.Combine(_APP_Path, strMessage));
+						if(System.IO.File.Exists(System.IO.Path.Combine(_APP_Path, strFileName))) {
+							System.IO.File.Delete(System.IO.Path.Combine(_APP_Path, strFileName));
 						}
 					} catch {
 					}
@@ -537,18 +537,18 @@ namespace Academy {
 
 				#region 하이드파일 처리
 
-				messageFiles = new string[] {
+				strFileNames = new string[] {
                       "Melralia.Framework.Compress.dll",
                       "Melralia.Academy.Exam.Util.dll",
                       "ExamNumberInfo.xml"
                   };
-				foreach(string strMessage in messageFiles) {
-					fiData = new FileInfo(System.IO.Path.Combine(Application.StartupPath, strMessage));
-					if(System.IO.File.Exists(System.IO.Path.Combine(Application.StartupPath, strMessage))) {
+				foreach(string strFileName in strFileNames) {
+					fiData = new FileInfo(System.IO.Path.Combine(Application.StartupPath, strFileName));
+					if(System.IO.File.Exists(System.IO.Path.Combine(Application.StartupPath, strFileName))) {
 						backWork.ReportProgress(-1, string.Format(@"복사중 : {0}", fiData.Name));
 
-						if(System.IO.File.Exists(System.IO.Path.Combine(_APP_Path, strMessage)) == false) {
-							fiData.CopyTo(System.IO.Path.Combine(_APP_Path, strMessage), true);
+						if(System.IO.File.Exists(System.IO.Path.Combine(_APP_Path, strFileName)) == false) {
+							fiData.CopyTo(System.IO.Path.Combine(_APP_Path, strFileName), true);
 						}
 					}
 				}
