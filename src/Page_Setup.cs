@@ -169,7 +169,7 @@ namespace Academy {
 		/// SmartA 파일이 있는지 확인 후 SmartA실행.
 		/// </summary>
 		private void _BT_Next_Click(object sender, EventArgs e) {
-			if(!System.IO.File.Exists(_APP_Path + "\\\\SmartA.exe")) {
+			if(!System.IO.File.Exists(_APP_Path + "\\SmartA.exe")) {
 				if(IsExm) {
 					MessageBox.Show("아이플러스 아카데미 버젼이 최신이 아닙니다.\n감독관에게 문의하십시요.\n\n(오류 : SmartA.exe 파일이 없습니다.)", "설치오류");
 				} else {
@@ -186,7 +186,7 @@ namespace Academy {
 				}
 
 				// SmartA 실행
-				ProcessStartInfo procInfo = new ProcessStartInfo(_APP_Path + "\\\\SmartA.exe");
+				ProcessStartInfo procInfo = new ProcessStartInfo(_APP_Path + "\\SmartA.exe");
 				if(IsExm) {
 					procInfo.Arguments = "/cpa /sdb /dbi:1 /sbi:DIALOG.EXMLogin.BusinessDialog@DIALOG.AcademyLogin.dll /exm ";
 				} else {
