@@ -324,12 +324,8 @@ namespace Academy {
 				#endregion
 
 				backWork.ReportProgress(40, _DB_Path_BackUp + "\\ 폴더 백업중...");
-				try {
-					if(Directory.Exists(_DB_Path))
-						Directory.Move(_DB_Path, _DB_Path_BackUp);
-				} catch {
-					throw;
-				}
+				if(Directory.Exists(_DB_Path))
+					Directory.Move(_DB_Path, _DB_Path_BackUp);
 
 				backWork.ReportProgress(45, _DB_Path + "\\ 폴더 삭제중...");
 				#region 문제데이터 폴더 내부 파일 삭제
